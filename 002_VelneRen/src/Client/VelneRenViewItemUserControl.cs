@@ -1224,8 +1224,20 @@ namespace VelneRen.Client
 
         //cross threading methods -----------------
         delegate void ShowErrorDelegate(String errorText);
+        /// <summary>
+        /// Shows the text on the error label, or hides the label for an empty text. Called from the
+        /// fetch thread, so it posts itself to the UI thread without waiting, since Close blocks
+        /// that thread until the fetch thread has ended.
+        /// </summary>
         private void ShowError(String errorText)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new ShowErrorDelegate(ShowError), new object[] { errorText });
+                return;
+            }
+            this.labelErrorMessage.Text = errorText;
+            this.labelErrorMessage.Visible = errorText != "";
         }
 
         delegate void ShowBitmapDelegate(BitmapData bitmapData);
