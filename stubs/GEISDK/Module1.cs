@@ -172,10 +172,13 @@ public static unsafe class Module1
     public static void bab(CGEIViewDirect* view, byte* src, uint srcSize, uint srcWidth, uint srcStride, uint srcHeight, uint bufferType,
         byte* dest, uint destWidth, uint destStride, uint destHeight, uint quality)
     {
-        View v = Of<View>(view->State);
-        Scale(src, (int)srcWidth, (int)srcStride, (int)srcHeight, dest, (int)destWidth, (int)destStride, (int)destHeight);
-        using (Bitmap bmp = new Bitmap((int)destWidth, (int)destHeight, (int)destStride, PixelFormat.Format24bppRgb, (IntPtr)dest))
-            WriteSettings(bmp, v);
+        using (Bitmap bmp = Picture(Of<View>(view->State), src, (int)srcWidth, (int)srcStride, (int)srcHeight, (int)destWidth, (int)destHeight))
+        {
+            BitmapData data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+            for (int y = 0; y < bmp.Height; y++)
+                Buffer.MemoryCopy((byte*)data.Scan0 + (long)y * data.Stride, dest + (long)y * destStride, destStride, bmp.Width * 3);
+            bmp.UnlockBits(data);
+        }
     }
 
     public static void azx(CGEIAPIDirect* api, byte* channel1, byte* channel2, byte* channel3, uint size, uint width, uint stride, uint height,
@@ -262,17 +265,23 @@ public static unsafe class Module1
         }
     }
 
-    private static void WriteSettings(Bitmap bmp, View v)
+    /// <summary>The frame scaled to the given size, with the view settings written on it.</summary>
+    private static Bitmap Picture(View v, byte* src, int srcWidth, int srcStride, int srcHeight, int width, int height)
     {
+        Bitmap bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+        BitmapData data = bmp.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+        Scale(src, srcWidth, srcStride, srcHeight, (byte*)data.Scan0, width, data.Stride, height);
+        bmp.UnlockBits(data);
         int wall = v.Api != null ? v.Api.WallAngle : 0;
         string line = string.Format(System.Globalization.CultureInfo.InvariantCulture,
             "view type {0}  wall angle {1}  pan {2:0.#} tilt {3:0.#} zoom {4:0.#}", v.ViewType, wall, v.Pan, v.Tilt, v.Zoom);
         using (Graphics g = Graphics.FromImage(bmp))
         using (Font font = new Font(FontFamily.GenericSansSerif, 10))
         {
-            g.DrawString(line, font, Brushes.Black, 1, 1);
-            g.DrawString(line, font, Brushes.Yellow, 0, 0);
+            g.DrawString(line, font, Brushes.Black, 5, 25);
+            g.DrawString(line, font, Brushes.Yellow, 4, 24);
         }
+        return bmp;
     }
 
     /// <summary>Draws the kept frame into the attached window, scaled to its client area.</summary>
@@ -285,15 +294,9 @@ public static unsafe class Module1
         int width = window.ClientSize.Width, height = window.ClientSize.Height;
         if (width <= 0 || height <= 0)
             return;
-        using (Bitmap bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb))
-        {
-            BitmapData data = bmp.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-            fixed (byte* frame = a.Frame)
-                Scale(frame, a.Width, a.Stride, a.Height, (byte*)data.Scan0, width, data.Stride, height);
-            bmp.UnlockBits(data);
-            WriteSettings(bmp, v);
-            using (Graphics g = window.CreateGraphics())
-                g.DrawImage(bmp, 0, 0);
-        }
+        fixed (byte* frame = a.Frame)
+        using (Bitmap bmp = Picture(v, frame, a.Width, a.Stride, a.Height, width, height))
+        using (Graphics g = window.CreateGraphics())
+            g.DrawImage(bmp, 0, 0);
     }
 }

@@ -473,10 +473,13 @@ namespace VelneRen.Client
                             pSrc, (UInt32)(stride * h), (UInt32)w, (UInt32)stride, (UInt32)h, 0, 
                             pDest, (UInt32)newDisplayWidth, (UInt32)pDestStride, (UInt32)newDisplayHeight, 0);
 
-                        // The bitmap wraps pDst without copying. It has to be disposed before the
-                        // buffer is freed below.
-                        bmp = new Bitmap(newDisplayWidth, newDisplayHeight, (newDisplayWidth * 3), 
-                            System.Drawing.Imaging.PixelFormat.Format24bppRgb, (IntPtr)pDest);
+                        // The bitmap gets a copy of pDst: Mono's GDI+ reads a 24bpp bitmap made
+                        // over a native buffer as 32bpp and draws it garbled.
+                        bmp = new Bitmap(newDisplayWidth, newDisplayHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                        System.Drawing.Imaging.BitmapData bits = bmp.LockBits(new Rectangle(0, 0, newDisplayWidth, newDisplayHeight),
+                            System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                        Buffer.MemoryCopy(pDest, (byte*)bits.Scan0, pDestStride * newDisplayHeight, pDestStride * newDisplayHeight);
+                        bmp.UnlockBits(bits);
                         
                         if ((m_nImageDisplayWidth != 0) && (m_nImageDisplayHeight != 0) && (bmp != null))
                         {
