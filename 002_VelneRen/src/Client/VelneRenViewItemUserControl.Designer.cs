@@ -155,7 +155,7 @@ namespace VelneRen.Client
             this.ToolBarBottom.PageEndColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(18)))), ((int)(((byte)(18)))));
             this.ToolBarBottom.PageStartColor = System.Drawing.Color.FromArgb(((int)(((byte)(48)))), ((int)(((byte)(57)))), ((int)(((byte)(64)))));
             this.ToolBarBottom.MouseEnter += new System.EventHandler(this.ToolBarBottom_MouseEnter);
-            this.ToolBarBottom.MouseHover += new System.EventHandler(this.ToolBarBottom_MouseLeave);
+            this.ToolBarBottom.MouseLeave += new System.EventHandler(this.ToolBarBottom_MouseLeave);
             // 
             // labelCameraName
             // 
