@@ -109,10 +109,15 @@ namespace Tests
             return (T)typeof(VelneRenViewItemUserControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control);
         }
 
+        /// <summary>Clicks a toolbar or menu button, after a mouse move that shows the toolbar as a user's does.</summary>
         public void Click(string button)
         {
+            if (!Field<Panel>("ToolBarBottom").Visible)
+                Mouse("OnMouseMove", MouseButtons.None, _mouseX = 100 - _mouseX, 50);
             Field<Button>(button).PerformClick();
         }
+
+        private int _mouseX;
 
         /// <summary>Raises a protected event method, as the window system does: OnMouseDown, OnMouseWheel, ...</summary>
         public static void Raise(Control control, string method, EventArgs args)
@@ -132,12 +137,13 @@ namespace Tests
             return new[] { pan, tilt, zoom };
         }
 
+        private unsafe delegate void GetInt(int* value);
+
         /// <summary>The SDK's wall angle, read through the wrapper that the control loaded.</summary>
         public unsafe int WallAngle()
         {
-            object wrapper = Field<object>("m_GEISDKWrapper");
             int angle = 0;
-            wrapper.GetType().GetMethod("GetWallAngle").Invoke(wrapper, new object[] { Pointer.Box(&angle, typeof(int*)) });
+            ((GetInt)Delegate.CreateDelegate(typeof(GetInt), Field<object>("m_GEISDKWrapper"), "GetWallAngle"))(&angle);
             return angle;
         }
 
@@ -156,7 +162,7 @@ namespace Tests
 
         public bool Shows(Color colour, int milliseconds = 5000)
         {
-            return WaitFor(() => ScreenColour() == colour, milliseconds);
+            return WaitFor(() => ScreenColour().ToArgb() == colour.ToArgb(), milliseconds);
         }
 
         public static void Post(string messageId, object data)
