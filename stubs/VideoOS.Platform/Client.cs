@@ -71,12 +71,7 @@ namespace VideoOS.Platform.Client
     public abstract class ViewItemManager : PropertyStore
     {
         public FQID FQID { get; } = new FQID { ObjectId = Guid.NewGuid() };
-        public string Name { get; }
-
-        protected ViewItemManager(string name)
-        {
-            Name = name;
-        }
+        protected ViewItemManager(string name) { }
 
         public virtual void PropertiesLoaded() { }
         public abstract ViewItemUserControl GenerateViewItemUserControl();

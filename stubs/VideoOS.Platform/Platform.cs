@@ -71,17 +71,15 @@ namespace VideoOS.Platform
 
         private List<Item> _items = new List<Item>();
 
-        public string SiteFile { get; private set; }
-
         /// <summary>
         /// Reads the site: &lt;site&gt; with &lt;item kind="Camera" id="..." name="..." recording="folder"/&gt; and
         /// &lt;item kind="guid" plugin="guid" id="..." name="..."/&gt;. A recording folder is relative to the site file.
         /// </summary>
         public void Load(string siteFile)
         {
-            SiteFile = Path.GetFullPath(siteFile);
+            siteFile = Path.GetFullPath(siteFile);
             XmlDocument doc = new XmlDocument();
-            doc.Load(SiteFile);
+            doc.Load(siteFile);
             List<Item> items = new List<Item>();
             foreach (XmlElement e in doc.SelectNodes("/site/item"))
             {
@@ -93,7 +91,7 @@ namespace VideoOS.Platform
                     FQID = new FQID { ObjectId = new Guid(e.GetAttribute("id")), Kind = kind == "Camera" ? Platform.Kind.Camera : new Guid(kind) },
                     Name = e.GetAttribute("name"),
                     PluginId = plugin == "" ? Guid.Empty : new Guid(plugin),
-                    RecordingFolder = recording == "" ? null : Path.Combine(Path.GetDirectoryName(SiteFile), recording)
+                    RecordingFolder = recording == "" ? null : Path.Combine(Path.GetDirectoryName(siteFile), recording)
                 });
             }
             _items = items;
