@@ -497,8 +497,6 @@ namespace VelneRen.Client
 
                             m_nFPSFrameCount++;
                         }
-                        // Order matters: dispose the bitmap first, then free the native buffer it
-                        // points to.
                         if (bmp != null)
                         {
                             bmp.Dispose();
