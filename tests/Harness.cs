@@ -104,6 +104,12 @@ namespace Tests
             WaitFor(() => false, milliseconds);
         }
 
+        /// <summary>Frames that the host SDK has handed out and that are not yet disposed.</summary>
+        public static int UndisposedFrames()
+        {
+            return (int)typeof(VideoOS.Platform.Data.BitmapPlane).GetField("_undisposed", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
         public T Field<T>(string name)
         {
             return (T)typeof(VelneRenViewItemUserControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control);

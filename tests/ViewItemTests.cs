@@ -81,9 +81,11 @@ namespace Tests
                     Harness.Post("SmartClient.PlaybackCurrentTimeIndication", Harness.T0 + TimeSpan.FromMilliseconds(1500));
                     Assert.True(host.Shows(Harness.Colours[1]));
 
-                    // No frame lies within 1 s of 5 s: black.
+                    // No frame lies within 1 s of 5 s: black, and the frame fetched at 1 s is disposed.
+                    int undisposed = Harness.UndisposedFrames();
                     Harness.Post("SmartClient.PlaybackCurrentTimeIndication", Harness.T0 + TimeSpan.FromSeconds(5));
                     Assert.True(host.Shows(Color.Black));
+                    Assert.True(Harness.WaitFor(() => Harness.UndisposedFrames() == undisposed, 2000), "the fetched frame is disposed");
 
                     Harness.Post("SmartClient.PlaybackIndication", new PlaybackCommandData { Command = "PlayForward" });
                     Harness.Post("SmartClient.PlaybackCurrentTimeIndication", Harness.T0 + TimeSpan.FromMilliseconds(9500));

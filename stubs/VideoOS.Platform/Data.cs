@@ -28,6 +28,8 @@ namespace VideoOS.Platform.Data
     {
         private IntPtr _plane;
         private readonly int _width, _height, _stride;
+        // Planes handed out and not yet disposed; the tests read it to find frames that leak.
+        private static int _undisposed;
 
         internal BitmapPlane(string file)
         {
@@ -43,6 +45,7 @@ namespace VideoOS.Platform.Data
                 bgr.UnlockBits(data);
                 _plane = Marshal.AllocHGlobal(pixels.Length);
                 Marshal.Copy(pixels, 0, _plane, pixels.Length);
+                Interlocked.Increment(ref _undisposed);
             }
         }
 
@@ -55,7 +58,10 @@ namespace VideoOS.Platform.Data
         {
             IntPtr plane = Interlocked.Exchange(ref _plane, IntPtr.Zero);
             if (plane != IntPtr.Zero)
+            {
                 Marshal.FreeHGlobal(plane);
+                Interlocked.Decrement(ref _undisposed);
+            }
         }
     }
 

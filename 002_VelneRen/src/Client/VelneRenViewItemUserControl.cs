@@ -1132,9 +1132,10 @@ namespace VelneRen.Client
                                                 // A frame more than 1 s away from the requested time
                                                 // is treated as no video there. Example: a request
                                                 // at 12.0 s that returns a frame at 10.5 s shows
-                                                // black.
+                                                // black, and the frame is disposed.
                                                 if ((utcFetchAt - TimeSpan.FromSeconds(1) > bitmapData.DateTime) || (utcFetchAt + TimeSpan.FromSeconds(1) < bitmapData.DateTime))
                                                 {
+                                                    bitmapData.Dispose();
                                                     m_bDisplayBlackImage = true;
                                                 }
                                                 else
@@ -2217,6 +2218,7 @@ namespace VelneRen.Client
                 string sdkVersion = "" + imajor + "." + iminor + "." + ipatch + ver;
                 dialog.SetSDKVersion(sdkVersion);
                 dialog.ShowDialog();
+                dialog.Dispose();
             }
         }
 
