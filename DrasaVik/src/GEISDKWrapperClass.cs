@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using GEISDKWrapperInterface;
 
 
@@ -29,7 +28,7 @@ namespace DrasaVik
                 }
                 catch
                 {
-                    Module1.delete((void*)cgeiapidirect, 8016ul);
+                    Module1.delete(cgeiapidirect, 8016ul);
                     throw;
                 }
                 this.m_pAPIInterface = cgeiapidirect;
@@ -41,17 +40,15 @@ namespace DrasaVik
                 }
                 catch
                 {
-                    Module1.delete((void*)cgeiviewdirect, 8ul);
+                    Module1.delete(cgeiviewdirect, 8ul);
                     throw;
                 }
                 this.m_pViewInterface = cgeiviewdirect;
-                CGEIAPIDirect* ptr = this.m_pAPIInterface;
-                CGEIViewDirect* ptr2 = this.m_pViewInterface;
                 // The two are linked only when both exist, so a null allocation leaves them
                 // unlinked instead of failing.
-                if (ptr != null && ptr2 != null)
+                if (this.m_pAPIInterface != null && this.m_pViewInterface != null)
                 {
-                    Module1.bam(ptr, ptr2);
+                    Module1.bam(this.m_pAPIInterface, this.m_pViewInterface);
                 }
             }
         }
@@ -64,47 +61,41 @@ namespace DrasaVik
         /// </summary>
         public virtual unsafe void FreeInterface()
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null && this.m_bAttached)
+            if (this.m_pViewInterface != null && this.m_bAttached)
             {
-                Module1.bal(ptr);
+                Module1.bal(this.m_pViewInterface);
             }
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.bak(pAPIInterface, this.m_pViewInterface);
+                Module1.bak(this.m_pAPIInterface, this.m_pViewInterface);
             }
-            CGEIAPIDirect* ptr2 = this.m_pAPIInterface;
-            if (ptr2 != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.baj(ptr2);
-                Module1.delete((void*)ptr2, 8016ul);
+                Module1.baj(this.m_pAPIInterface);
+                Module1.delete(this.m_pAPIInterface, 8016ul);
             }
             this.m_pAPIInterface = null;
-            CGEIViewDirect* pViewInterface = this.m_pViewInterface;
-            if (pViewInterface != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.bai(pViewInterface);
-                Module1.delete((void*)pViewInterface, 8ul);
+                Module1.bai(this.m_pViewInterface);
+                Module1.delete(this.m_pViewInterface, 8ul);
             }
             this.m_pViewInterface = null;
         }
 
         public virtual unsafe void Attach(int handle)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
                 // The int handle is reinterpreted as unsigned, so -1 becomes 4294967295.
-                Module1.bah(ptr, (uint)handle);
+                Module1.bah(this.m_pViewInterface, (uint)handle);
                 this.m_bAttached = true;
             }
         }
 
         public virtual unsafe void GetVersion(int* pMajor, int* pMinor, int* pSubMinor, short* pIsBeta)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
                 // This call takes no instance, but the version is reported only while the API
                 // object exists.
@@ -117,19 +108,17 @@ namespace DrasaVik
         /// </summary>
         public virtual unsafe void ReturnBufferRGB(int width, int height, ulong timestamp, byte* MetaDataBuffer, int MetaDataSize, int MetaDataType)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.bad(pAPIInterface, width, height, timestamp, MetaDataBuffer, MetaDataSize, MetaDataType);
+                Module1.bad(this.m_pAPIInterface, width, height, timestamp, MetaDataBuffer, MetaDataSize, MetaDataType);
             }
         }
 
         public virtual unsafe void ReturnBufferJPEG(ulong timestamp)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.bac(pAPIInterface, timestamp);
+                Module1.bac(this.m_pAPIInterface, timestamp);
             }
         }
 
@@ -139,82 +128,73 @@ namespace DrasaVik
         /// </summary>
         public virtual unsafe void GetBuffer(byte** buffer, int minSize)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.baa(pAPIInterface, buffer, minSize);
+                Module1.baa(this.m_pAPIInterface, buffer, minSize);
             }
         }
 
         public virtual unsafe void SetWallAngle(int degrees)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.azz(pAPIInterface, degrees);
+                Module1.azz(this.m_pAPIInterface, degrees);
             }
         }
 
         public virtual unsafe void GetWallAngle(int* pWallAngle)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
-                Module1.azy(pAPIInterface, pWallAngle);
+                Module1.azy(this.m_pAPIInterface, pWallAngle);
             }
         }
 
         public virtual unsafe void Paint()
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azw(ptr);
+                Module1.azw(this.m_pViewInterface);
             }
         }
 
         public virtual unsafe void SetViewType(int viewType)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azv(ptr, viewType);
+                Module1.azv(this.m_pViewInterface, viewType);
             }
         }
 
         public virtual unsafe void MouseMoved(int newX, int newY)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azu(ptr, newX, newY);
+                Module1.azu(this.m_pViewInterface, newX, newY);
             }
         }
 
         public virtual unsafe void LMBChanged(byte newState, int newX, int newY)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azt(ptr, newState, newX, newY);
+                Module1.azt(this.m_pViewInterface, newState, newX, newY);
             }
         }
 
         public virtual unsafe void RMBChanged(byte newState, int newX, int newY)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azs(ptr, newState, newX, newY);
+                Module1.azs(this.m_pViewInterface, newState, newX, newY);
             }
         }
 
         public virtual unsafe void MouseWheelScroll(int change)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.azr(ptr, change);
+                Module1.azr(this.m_pViewInterface, change);
             }
         }
 
@@ -223,45 +203,41 @@ namespace DrasaVik
         /// </summary>
         public virtual unsafe void GetPTZ(float* pan, float* tilt, float* zoom)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.bag(ptr, pan, tilt, zoom);
+                Module1.bag(this.m_pViewInterface, pan, tilt, zoom);
             }
         }
 
         public virtual unsafe void SetPTZ(float pan, float tilt, float zoom)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.baf(ptr, pan, tilt, zoom);
+                Module1.baf(this.m_pViewInterface, pan, tilt, zoom);
             }
         }
 
         public virtual unsafe void RenderFrame2(byte *fisheyeImage, uint fisheyeBufferSize, uint fisheyeWidth, uint fisheyeStride, uint fisheyeHeight, uint bufferType, byte *destImage, uint destWidth, uint destStride, uint destHeight, uint quality)
         {
-            CGEIViewDirect* ptr = this.m_pViewInterface;
-            if (ptr != null)
+            if (this.m_pViewInterface != null)
             {
-                Module1.bab(ptr, fisheyeImage, fisheyeBufferSize, fisheyeWidth, fisheyeStride, fisheyeHeight, bufferType, destImage, destWidth, destStride, destHeight, quality);
+                Module1.bab(this.m_pViewInterface, fisheyeImage, fisheyeBufferSize, fisheyeWidth, fisheyeStride, fisheyeHeight, bufferType, destImage, destWidth, destStride, destHeight, quality);
             }
         }
 
-        public virtual unsafe void GpuSetTexture(byte* fisheyeImageChannel1, byte* fisheyeImageChannel2, byte* fisheyeImageChannel3, uint fisheyeBufferSize, uint fisheyeWidth, uint fisheyeStride, uint fisheyeHeight, uint bufferType, [MarshalAs(UnmanagedType.U1)] bool isBufferCopyRequired, ulong timestamp)
+        public virtual unsafe void GpuSetTexture(byte* fisheyeImageChannel1, byte* fisheyeImageChannel2, byte* fisheyeImageChannel3, uint fisheyeBufferSize, uint fisheyeWidth, uint fisheyeStride, uint fisheyeHeight, uint bufferType, bool isBufferCopyRequired, ulong timestamp)
         {
-            CGEIAPIDirect* pAPIInterface = this.m_pAPIInterface;
-            if (pAPIInterface != null)
+            if (this.m_pAPIInterface != null)
             {
                 // The native side takes an int flag, so true becomes 1 and false becomes 0.
-                Module1.azx(pAPIInterface, fisheyeImageChannel1, fisheyeImageChannel2, fisheyeImageChannel3, fisheyeBufferSize, fisheyeWidth, fisheyeStride, fisheyeHeight, bufferType, isBufferCopyRequired ? 1 : 0, timestamp);
+                Module1.azx(this.m_pAPIInterface, fisheyeImageChannel1, fisheyeImageChannel2, fisheyeImageChannel3, fisheyeBufferSize, fisheyeWidth, fisheyeStride, fisheyeHeight, bufferType, isBufferCopyRequired ? 1 : 0, timestamp);
             }
         }
 
         /// <summary>
         /// Native objects are released only on the disposing path; a call with false frees nothing.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
