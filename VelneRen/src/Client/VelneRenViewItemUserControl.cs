@@ -310,7 +310,7 @@ namespace VelneRen.Client
         /// </summary>
         private void ImageDisplayThread()
         {
-            IntPtr pointer = (IntPtr)0;
+            IntPtr pointer = IntPtr.Zero;
             int w = 0, h = 0, stride = 0;
 
             DisplayBlackImage();
@@ -336,7 +336,7 @@ namespace VelneRen.Client
                                     w = m_bitmapContent.GetPlaneWidth(0);
                                     h = m_bitmapContent.GetPlaneHeight(0);
                                     stride = m_bitmapContent.GetPlaneStride(0);
-                                    if (pointer != (IntPtr)0)
+                                    if (pointer != IntPtr.Zero)
                                     {
                                         DisplayImage(pointer, w, h, stride, false);
 
@@ -374,7 +374,7 @@ namespace VelneRen.Client
                                         w = m_bitmapData.GetPlaneWidth(0);
                                         h = m_bitmapData.GetPlaneHeight(0);
                                         stride = m_bitmapData.GetPlaneStride(0);
-                                        if (pointer != (IntPtr)0)
+                                        if (pointer != IntPtr.Zero)
                                         {
                                             DisplayImage(pointer, w, h, stride, false);
 
@@ -456,13 +456,13 @@ namespace VelneRen.Client
                     if (bForce || this._newImage || this._newPTZ)
                     {
                         // Convert the image pointer to an unsigned byte pointer
-                        byte* pSrc = (byte*)(void*)(IntPtr)pImage;
+                        byte* pSrc = (byte*)pImage;
 
                         // Create a image destination buffer, assume a bitdepth of 24bpp, and allocate 
                         IntPtr pDst = Marshal.AllocHGlobal(newDisplayWidth * newDisplayHeight * 3);
                         
                         // Convert the image destination buffer to an unsigned byte pointer
-                        byte* pDest = (byte*)(void*)(System.IntPtr)pDst;
+                        byte* pDest = (byte*)pDst;
                         // Width is a multiple of 8 after OnResize, so the stride is a multiple of
                         // 4 as GDI+ requires. Example: a width of 1016 gives a stride of 3048.
                         int pDestStride = newDisplayWidth * 3;
@@ -519,7 +519,7 @@ namespace VelneRen.Client
                 // size is only checked for being above zero.
                 case DewarpMode.SDK_HW:
                     // The SDK uses the GPU to dewarp the 360 images
-                    byte* ptr = (byte*)(void*)(System.IntPtr)pImage;
+                    byte* ptr = (byte*)pImage;
                     bool bWrite = true;
                     ulong handle = 0;
                     uint format = 4;
@@ -588,7 +588,7 @@ namespace VelneRen.Client
                 if (_selectedItem != null)
                 {
                     this._viewItemManager.SelectedCamera = _selectedItem;
-                    this.labelCameraName.Text = _selectedItem.Name.ToString();
+                    this.labelCameraName.Text = _selectedItem.Name;
                 }
                 // Right-aligns the camera name to the left of the about, options and camera
                 // buttons, matching OnResize.
@@ -1738,11 +1738,11 @@ namespace VelneRen.Client
             // position.
             if (e.Button == MouseButtons.Right)
             {
-                m_GEISDKWrapper.RMBChanged((byte)1, e.X, e.Y);
+                m_GEISDKWrapper.RMBChanged(1, e.X, e.Y);
             }
             else if (e.Button == MouseButtons.Left)
             {
-                m_GEISDKWrapper.LMBChanged((byte)1, e.X, e.Y);
+                m_GEISDKWrapper.LMBChanged(1, e.X, e.Y);
             }
         }
 
@@ -1790,11 +1790,11 @@ namespace VelneRen.Client
 
             if (e.Button == MouseButtons.Right)
             {
-                m_GEISDKWrapper.RMBChanged((byte)0, e.X, e.Y);
+                m_GEISDKWrapper.RMBChanged(0, e.X, e.Y);
             }
             else if (e.Button == MouseButtons.Left)
             {
-                m_GEISDKWrapper.LMBChanged((byte)0, e.X, e.Y);
+                m_GEISDKWrapper.LMBChanged(0, e.X, e.Y);
             }
         }
 
@@ -2253,7 +2253,7 @@ namespace VelneRen.Client
                     // The FQID is stored as XML text. Init reads it back with new FQID(string).
                     string strFQID = _selectedItem.FQID.ToXmlNode().OuterXml;
                     this._viewItemManager.SetProperty("FQID", strFQID);
-                    this.labelCameraName.Text = _selectedItem.Name.ToString();
+                    this.labelCameraName.Text = _selectedItem.Name;
 
                     int positionLabelText = base.Size.Width - this.buttonAboutVelneRenPlugin.Width - this.buttonOptions.Width - this.buttonSelectCamera.Width - this.labelCameraName.Width;
                     this.labelCameraName.Left = positionLabelText;
