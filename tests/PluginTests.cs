@@ -42,14 +42,14 @@ namespace Tests
             {
                 host.Manager.SetProperty("SelectedGUID", Harness.ConfigId1);
                 host.Manager.PropertiesLoaded();
-                Assert.Equal(new Guid(Harness.ConfigId1), host.Manager.SomeId);
-                Assert.Equal("Setup one", host.Manager.SomeName);
+                Assert.Equal(new Guid(Harness.ConfigId1), host.Manager.SelectedConfigId);
+                Assert.Equal("Setup one", host.Manager.SelectedConfigName);
 
                 Control properties = host.Manager.GeneratePropertiesUserControl();
                 ComboBox combo = properties.Controls.OfType<ComboBox>().Single();
                 Assert.Equal(new[] { "Setup one", "Setup two" }, combo.Items.Cast<object>().Select(i => i.ToString()));
                 combo.SelectedIndex = 1;
-                Assert.Equal(new Guid(Harness.ConfigId2), host.Manager.SomeId);
+                Assert.Equal(new Guid(Harness.ConfigId2), host.Manager.SelectedConfigId);
                 Assert.Contains(Harness.ConfigId2, File.ReadAllText(host.Manager.PropertiesFile));
             }
         }

@@ -7,7 +7,7 @@ namespace VelneRen.Client
 {
     /// <summary>
     /// Properties of one view item: lists the manager's configuration items and stores the one
-    /// chosen as the manager's SomeId.
+    /// chosen as the manager's SelectedConfigId.
     /// </summary>
     public class VelneRenPropertiesUserControl : PropertiesUserControl
     {
@@ -33,7 +33,7 @@ namespace VelneRen.Client
                 foreach (Item item in _viewItemManager.ConfigItems)
                 {
                     comboBoxID.Items.Add(new ComboBoxNode(item));
-                    if (item.FQID.ObjectId == _viewItemManager.SomeId)
+                    if (item.FQID.ObjectId == _viewItemManager.SelectedConfigId)
                         comboBoxID.SelectedIndex = comboBoxID.Items.Count - 1;
                 }
             }
@@ -48,7 +48,7 @@ namespace VelneRen.Client
         {
             ComboBoxNode node = comboBoxID.SelectedItem as ComboBoxNode;
             if (node != null)
-                _viewItemManager.SomeId = node.Item.FQID.ObjectId;
+                _viewItemManager.SelectedConfigId = node.Item.FQID.ObjectId;
         }
     }
 }

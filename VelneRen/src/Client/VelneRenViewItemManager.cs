@@ -34,8 +34,8 @@ namespace VelneRen.Client
     {
         #region Private fields
 
-        private Guid _someid;
-        private string _someName;
+        private Guid _selectedConfigId;
+        private string _selectedConfigName;
 
         // Configuration items for ALL stored instances for the plugin/kind of this manager
         private List<Item> _configItems;
@@ -62,13 +62,13 @@ namespace VelneRen.Client
             _configItems = Configuration.Instance.GetItemConfigurations(VelneRenDefinition.VelneRenPluginId, null, VelneRenDefinition.VelneRenKind);
 
             // The id is restored only when the configuration list is present, so the setter below
-            // can look up the name; without it SomeId keeps its default and the stored value stays
+            // can look up the name; without it SelectedConfigId keeps its default and the stored value stays
             // untouched.
             if (selectedGUIDString != null && _configItems != null)
             {
                 // Throws FormatException if the stored string is not a valid Guid. Assigning
                 // through the property also writes the value back and saves.
-                SomeId = new Guid(selectedGUIDString);
+                SelectedConfigId = new Guid(selectedGUIDString);
             }
         }
 
@@ -100,23 +100,23 @@ namespace VelneRen.Client
         /// <summary>
         /// ConfigItem to define instance configuration - set to one of ConfigItems
         /// </summary>
-        public Guid SomeId
+        public Guid SelectedConfigId
         {
-            get { return _someid; }
+            get { return _selectedConfigId; }
             set
             {
-                _someid = value;
-                SetProperty("SelectedGUID", _someid.ToString());
-                // When the id matches no item, SomeName keeps its previous value instead of being
+                _selectedConfigId = value;
+                SetProperty("SelectedGUID", _selectedConfigId.ToString());
+                // When the id matches no item, SelectedConfigName keeps its previous value instead of being
                 // cleared.
                 if (_configItems != null)
                 {
                     foreach (Item it in _configItems)
                     {
-                        if (it.FQID.ObjectId == _someid)
+                        if (it.FQID.ObjectId == _selectedConfigId)
                         {
                             // No break, so with duplicate ids the last match wins.
-                            SomeName = it.Name;
+                            SelectedConfigName = it.Name;
                         }
                     }
                 }
@@ -145,10 +145,10 @@ namespace VelneRen.Client
             }
         }
 
-        public string SomeName
+        public string SelectedConfigName
         {
-            get { return _someName; }
-            set { _someName = value; }
+            get { return _selectedConfigName; }
+            set { _selectedConfigName = value; }
         }
 
         #endregion

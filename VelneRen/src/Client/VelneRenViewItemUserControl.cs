@@ -66,11 +66,11 @@ namespace VelneRen.Client
         /// Playback direction: "Stop", "Forward" or "Reverse". "Forward" and "Reverse" are also
         /// passed to GoTo as the direction.
         /// </summary>
-        private string _mode = "Stop";
-        private object _objRef1;
-        private object _objRef2;
-        private object _objRef3;
-        private object _objRef4;
+        private string _playbackDirection = "Stop";
+        private object _playbackTimeReceiver;
+        private object _playbackCommandReceiver;
+        private object _modeChangedReceiver;
+        private object _themeChangedReceiver;
         private readonly object _MemberImageLock = new object();
         private Thread _imageDisplayThread = null;
         /// <summary>
@@ -177,7 +177,7 @@ namespace VelneRen.Client
         {
             // Stays true when the 32-bit wrapper loads, and becomes false on any exception from
             // the 32-bit load or CreateInstance. Only then is the 64-bit wrapper tried.
-            bool x32Failed = true;
+            bool x32Loaded = true;
             try
             {
                 string assemblyHWPath32bit = System.IO.Path.Combine(
@@ -198,11 +198,11 @@ namespace VelneRen.Client
             }
             catch (Exception)
             {
-                x32Failed = false;
+                x32Loaded = false;
             }
 
             // Exceptions from the 64-bit load are not caught and reach the constructor's caller.
-            if (!x32Failed)
+            if (!x32Loaded)
             {
                 string assemblyHWPath64bit = System.IO.Path.Combine(
                     System.IO.Path.GetDirectoryName(
@@ -253,7 +253,7 @@ namespace VelneRen.Client
                                 CloseLiveSession();
                             if (m_Mode == 2)
                                 ClosePlaybackSession();
-                            _mode = "Stop";
+                            _playbackDirection = "Stop";
                             OpenLiveSession();
                             break;
 
@@ -263,7 +263,7 @@ namespace VelneRen.Client
                                 CloseLiveSession();
                             if (m_Mode == 2)
                                 ClosePlaybackSession();
-                            _mode = "Stop";
+                            _playbackDirection = "Stop";
                             OpenPlaybackSession();
                             break;
                     }
@@ -278,7 +278,7 @@ namespace VelneRen.Client
                             CloseLiveSession();
                         if (m_Mode == 2)
                             ClosePlaybackSession();
-                        _mode = "Stop";
+                        _playbackDirection = "Stop";
                         _stop = true;
                         // Blocks until BitmapFetchThread has run its cleanup and set _fetchThread
                         // to null. Its loop ends only because _stop was set just above.
@@ -536,19 +536,19 @@ namespace VelneRen.Client
 
             // The returned references are kept so RemoveApplicationEventListeners can unregister
             // exactly these receivers.
-            _objRef1 = EnvironmentManager.Instance.RegisterReceiver(
+            _playbackTimeReceiver = EnvironmentManager.Instance.RegisterReceiver(
                     new MessageReceiver(PlaybackTimeChangedHandler),
                     new MessageIdFilter("SmartClient.PlaybackCurrentTimeIndication"));
 
-            _objRef2 =  EnvironmentManager.Instance.RegisterReceiver(
+            _playbackCommandReceiver =  EnvironmentManager.Instance.RegisterReceiver(
                     new MessageReceiver(this.PlaybackCommandHandler),
                     new MessageIdFilter("SmartClient.PlaybackIndication"));
 
-            _objRef3 = EnvironmentManager.Instance.RegisterReceiver(
+            _modeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(
                     new MessageReceiver(this.ApplicationModeChangedMessage),
                     new MessageIdFilter(MessageId.System.ModeChangedIndication));
 
-            _objRef4 = EnvironmentManager.Instance.RegisterReceiver(
+            _themeChangedReceiver = EnvironmentManager.Instance.RegisterReceiver(
                     new MessageReceiver(this.ThemeChangedIndicationHandler),
                     new MessageIdFilter(MessageId.SmartClient.ThemeChangedIndication));
         }
@@ -558,17 +558,17 @@ namespace VelneRen.Client
             // compare equal.
             this._viewItemManager.PropertyChangedEvent -= new EventHandler(this.ViewItemManagerPropertyChangedEvent);
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef1);
-            _objRef1 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackTimeReceiver);
+            _playbackTimeReceiver = null;
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef2);
-            _objRef2 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_playbackCommandReceiver);
+            _playbackCommandReceiver = null;
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef3);
-            _objRef3 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_modeChangedReceiver);
+            _modeChangedReceiver = null;
 
-            EnvironmentManager.Instance.UnRegisterReceiver(_objRef4);
-            _objRef4 = null;
+            EnvironmentManager.Instance.UnRegisterReceiver(_themeChangedReceiver);
+            _themeChangedReceiver = null;
         }
         /// <summary>
         /// Order matters: listeners first, then the camera and saved settings go to the SDK, then
@@ -689,15 +689,15 @@ namespace VelneRen.Client
                         case "PlayForward":
                         case "Play":
                             _redisplay = true;
-                            _mode = "Forward";
+                            _playbackDirection = "Forward";
                             break;
                         case "PlayReverse":
                             _redisplay = true;
-                            _mode = "Reverse";
+                            _playbackDirection = "Reverse";
                             break;
                         case "PlayStop":
                             _redisplay = true;
-                            _mode = "Stop";
+                            _playbackDirection = "Stop";
                             break;
                         default:
                             break;
@@ -1059,9 +1059,9 @@ namespace VelneRen.Client
                                     bool timeIsWithinCurrentTimeInformation = false;
                                     if (_currentTimeInformation != null)
                                     {
-                                        if (_mode == "Forward" && _currentTimeInformation.NextTime > utcFetchAt && _currentTimeInformation.PreviousTime < utcFetchAt)
+                                        if (_playbackDirection == "Forward" && _currentTimeInformation.NextTime > utcFetchAt && _currentTimeInformation.PreviousTime < utcFetchAt)
                                             timeIsWithinCurrentTimeInformation = true;
-                                        if (_mode == "Reverse" && _currentTimeInformation.PreviousTime < utcFetchAt && _currentTimeInformation.NextTime > utcFetchAt)
+                                        if (_playbackDirection == "Reverse" && _currentTimeInformation.PreviousTime < utcFetchAt && _currentTimeInformation.NextTime > utcFetchAt)
                                             timeIsWithinCurrentTimeInformation = true;
                                     }
                                     // Cleared before the fetch, so a newer time that arrives
@@ -1083,7 +1083,7 @@ namespace VelneRen.Client
                                         try
                                         {
                                             BitmapData bitmapData = null;
-                                            switch (_mode)
+                                            switch (_playbackDirection)
                                             {
                                                 case "Stop":
                                                     _bitmapVideoSource.GoTo(utcFetchAt, "Reverse");
@@ -1098,7 +1098,7 @@ namespace VelneRen.Client
                                                     }
                                                     break;
                                                 case "Forward":
-                                                    _bitmapVideoSource.GoTo(utcFetchAt, _mode);
+                                                    _bitmapVideoSource.GoTo(utcFetchAt, _playbackDirection);
                                                     bitmapData = _bitmapVideoSource.GetNext() as BitmapData;
                                                     if (bitmapData != null && !bitmapData.IsPreviousAvailable)
                                                     {
@@ -1117,7 +1117,7 @@ namespace VelneRen.Client
                                                     }
                                                     break;
                                                 case "Reverse":
-                                                    _bitmapVideoSource.GoTo(utcFetchAt, _mode);
+                                                    _bitmapVideoSource.GoTo(utcFetchAt, _playbackDirection);
                                                     bitmapData = _bitmapVideoSource.GetPrevious();
                                                     if (bitmapData != null && !bitmapData.IsPreviousAvailable)
                                                     {
@@ -1363,7 +1363,7 @@ namespace VelneRen.Client
         /// </summary>
         void OnScrollChange(object sender, ScrollEventArgs e)
         {
-            if (_mode == "Stop")
+            if (_playbackDirection == "Stop")
             {
                 _nextToFetchTime = _currentShownTime;
                 _redisplay = true;
@@ -1374,7 +1374,7 @@ namespace VelneRen.Client
         {
             // When paused, asks the fetch thread for the shown frame again so it is redrawn at the
             // new size.
-            if (_mode == "Stop")
+            if (_playbackDirection == "Stop")
             {
                 _nextToFetchTime = _currentShownTime;
                 _redisplay = true;
@@ -2355,11 +2355,11 @@ namespace VelneRen.Client
 
                     // Only the first character is read. A missing file, a null first line or an
                     // empty first line throws, is swallowed below, and leaves the GPU default.
-                    string texto = sr.ReadLine().Substring(0, 1);
+                    string firstCharacter = sr.ReadLine().Substring(0, 1);
                     int number = -1;
                     // File digits are the reverse of the enum values: "0" selects SDK_HW (GPU) and
                     // "1" selects SDK_SW (CPU). Any other digit keeps the GPU mode.
-                    if (Int32.TryParse(texto, out number))
+                    if (Int32.TryParse(firstCharacter, out number))
                     {
                         switch (number)
                         {
