@@ -68,20 +68,31 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void PlaybackFollowsTheHostsTimeAndTheStepCommands()
+        [Theory]
+        [InlineData("1")]
+        [InlineData(null)]
+        public void PlaybackFollowsTheHostsTimeAndTheStepCommands(string dewarpMode)
         {
-            using (Harness host = new Harness().Start(Mode.ClientPlayback))
+            using (Harness host = new Harness(dewarpMode).Start(Mode.ClientPlayback))
             {
                 var posted = new List<PlaybackCommandData>();
                 object receiver = EnvironmentManager.Instance.RegisterReceiver((m, d, s) => { lock (posted) posted.Add((PlaybackCommandData)m.Data); return null; },
                     new MessageIdFilter("SmartClient.PlaybackCommand"));
                 try
                 {
+                    // Back from live as the client's Playback button does it: the mode, then the time, while the
+                    // new session opens. The pause lets that session draw its black image over the last live frame.
+                    host.SetMode(Mode.ClientLive);
+                    Assert.True(Harness.WaitFor(() => host.Field<int>("m_Mode") == 1));
+                    host.SetMode(Mode.ClientPlayback);
                     Harness.Post("SmartClient.PlaybackCurrentTimeIndication", Harness.T0 + TimeSpan.FromMilliseconds(1500));
+                    Assert.True(Harness.WaitFor(() => host.Field<int>("m_Mode") == 2));
+                    Harness.Pump(200);
                     Assert.True(host.Shows(Harness.Colours[1]));
 
-                    // No frame lies within 1 s of 5 s: black, and the frame fetched at 1 s is disposed.
+                    // No frame lies within 1 s of 5 s: black, and the frame that this request fetches is disposed. The GPU
+                    // path releases the 1 s frame once drawn, the CPU path keeps it.
+                    Assert.True(Harness.WaitFor(() => dewarpMode == "1" || host.Field<object>("m_bitmapData") == null));
                     int undisposed = Harness.UndisposedFrames();
                     Harness.Post("SmartClient.PlaybackCurrentTimeIndication", Harness.T0 + TimeSpan.FromSeconds(5));
                     Assert.True(host.Shows(Color.Black));

@@ -490,10 +490,14 @@ namespace VelneRen.Client
                                     g.DrawImage(bmp, new Point(0, 0));
                                 }
                             }
-                            // The flags are cleared only after a draw, so a pending change is kept
-                            // while the control has no size.
-                            _newImage = false;
-                            _newPTZ = false;
+                            // The flags are cleared only after a draw that was not forced, so a pending
+                            // change is kept while the control has no size, and a frame stored while
+                            // the black image is drawn is still drawn.
+                            if (!bForce)
+                            {
+                                _newImage = false;
+                                _newPTZ = false;
+                            }
 
                             m_nFPSFrameCount++;
                         }
