@@ -265,6 +265,9 @@ public static unsafe class Module1
         }
     }
 
+    /// <summary>Mono's text drawing is not safe on two threads at once; the display thread and the UI thread both draw here.</summary>
+    private static readonly object TextLock = new object();
+
     /// <summary>The frame scaled to the given size, with the view settings written on it.</summary>
     private static Bitmap Picture(View v, byte* src, int srcWidth, int srcStride, int srcHeight, int width, int height)
     {
@@ -275,6 +278,7 @@ public static unsafe class Module1
         int wall = v.Api != null ? v.Api.WallAngle : 0;
         string line = string.Format(System.Globalization.CultureInfo.InvariantCulture,
             "view type {0}  wall angle {1}  pan {2:0.#} tilt {3:0.#} zoom {4:0.#}", v.ViewType, wall, v.Pan, v.Tilt, v.Zoom);
+        lock (TextLock)
         using (Graphics g = Graphics.FromImage(bmp))
         using (Font font = new Font(FontFamily.GenericSansSerif, 10))
         {
